@@ -1,0 +1,10 @@
+/*
+ * Outcome of an HTTP request, as HTTPRequest reports it in an HTTPResponse.
+ */
+
+public enum HttpSTATUS
+{
+    OK,
+    ClientError,
+    ServerError
+}
