@@ -14,7 +14,7 @@ public class HTTPParser
             JSONObject obj = JSONObject.Create(response.massage);
             if (!obj.IsNull)
             {
-                Globals.config = JsonLoader.ParseConfig(obj.ToString());
+                Globals.config = cfg = JsonLoader.ParseConfig(obj.ToString());
             }
             else
             {
