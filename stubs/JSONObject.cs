@@ -34,7 +34,7 @@ public class JSONObject
     public bool IsNull => node == null;
 
     // Null when there is no such field.
-    public JSONObject this[string key] => node[key] == null ? null : new JSONObject(node[key]);
+    public JSONObject this[string key] => node[key] is JsonNode child ? new JSONObject(child) : null;
 
     public string str => node.GetValue<string>();
 

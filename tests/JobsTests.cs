@@ -106,7 +106,7 @@ public class JobsTests
     {
         LoaderView view = Loader(0.1f, out Text text, out Image image);
         Frames(9, 0.1f);
-        GameEvents.Dispatch(eventName, type == null ? null : new Config { type = true });
+        GameEvents.Dispatch(eventName, type == null ? null : new Config { type = type.Value });
         Frames(5, 0.1f);
         Assert.False(view.gameObject.activeSelf);
         Assert.Equal(1f, image.fillAmount, 0.1f);
@@ -135,12 +135,13 @@ public class JobsTests
         HTTPRequest hanging = HTTPRequest.CreateRequest();
         hanging.TIME_OUT = 1;
         hanging.Get(TestServer.Url + "hang", r => responses[4] = r);
+        bool testCalledBack = false;
         HTTPRequest test = HTTPRequest.CreateRequest();
         test.TEST = true;
-        WWW www = test.Get(TestServer.Url + "echo", r => responses[0] = null);
+        WWW www = test.Get(TestServer.Url + "echo", r => testCalledBack = true);
         RunUntil(() => Array.TrueForAll(responses, r => r != null) && www.isDone);
         Frames(2, 0.1f);
-        Assert.Equal("GET  ", www.text);
+        Assert.Equal(("GET  ", false), (www.text, testCalledBack));
         Assert.Equal(new[] { "OK GET  ", "OK POST  body", "OK POST t body", "ClientError 404 Not Found", "ClientError " },
             Array.ConvertAll(responses, r => r.status + " " + r.massage));
     }
