@@ -32,7 +32,7 @@ public class LoaderView : MonoBehaviour
         while (currentTime < Globals.WAIT_ONE_SIGNAL && !fastMode)
         {
             currentTime += Time.deltaTime;
-            progress = currentTime / Globals.WAIT_ONE_SIGNAL;
+            progress = System.Math.Min(currentTime / Globals.WAIT_ONE_SIGNAL, 1f);
             img_progress.fillAmount = progress;
             tf_loader.text = "Loading " + (int)(progress * 100f) + '%';
             yield return null;
@@ -87,7 +87,7 @@ public class LoaderView : MonoBehaviour
             currentTime += Time.deltaTime;
             // Progress is a ratio against the end time, not a fresh 0 to 1 span: at 3 seconds the
             // end is 3.4, so the bar jumps to about 88% and reaches 100% within 0.4 seconds.
-            progress = currentTime / finishTime;
+            progress = System.Math.Min(currentTime / finishTime, 1f);
             img_progress.fillAmount = progress;
             tf_loader.text = "Loading " + (int)(progress * 100f) + '%';
             yield return null;

@@ -107,9 +107,9 @@ public class JobsTests
         LoaderView view = Loader(0.1f, out Text text, out Image image);
         Frames(9, 0.1f);
         GameEvents.Dispatch(eventName, type == null ? null : new Config { type = type.Value });
-        Frames(5, 0.1f);
+        Frames(5, 0.25f);
         Assert.False(view.gameObject.activeSelf);
-        Assert.Equal(1f, image.fillAmount, 0.1f);
+        Assert.Equal(("Loading 100%", 1f), (text.text, image.fillAmount));
     }
 
     [Fact]
