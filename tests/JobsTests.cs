@@ -47,6 +47,16 @@ public class JobsTests
         return view;
     }
 
+    [Fact]
+    public void HostRunsTheSceneUntilTheLoaderHides()
+    {
+        TestServer.Pages["/host"] = "{\"picture\": \"p\", \"index\": 0}";
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        Program.Main(new[] { TestServer.Url + "host" });
+        Assert.Contains("Loading 100%\nConfig: main p.php, type True", output.ToString());
+    }
+
     [Theory]
     [InlineData("{\"picture\": \"p\", \"index\": 0}", "p.php", true)]
     [InlineData("{\"picture\": \"p\", \"index\": 2}", "p.php", false)]
