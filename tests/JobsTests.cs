@@ -31,22 +31,6 @@ public class JobsTests
         for (int i = 0; i < count; i++) MonoBehaviour.RunFrame(deltaTime);
     }
 
-    // The loader object, its private fields filled before it wakes, as a scene load does.
-    static LoaderView Loader(float deltaTime, out Text text, out Image image)
-    {
-        MonoBehaviour.RunFrame(deltaTime);
-        GameObject gameObject = new GameObject("Loader");
-        gameObject.SetActive(false);
-        LoaderView view = gameObject.AddComponent<LoaderView>();
-        text = gameObject.AddComponent<Text>();
-        image = gameObject.AddComponent<Image>();
-        BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
-        typeof(LoaderView).GetField("tf_loader", flags).SetValue(view, text);
-        typeof(LoaderView).GetField("img_progress", flags).SetValue(view, image);
-        gameObject.SetActive(true);
-        return view;
-    }
-
     [Fact]
     public void HostRunsTheSceneUntilTheLoaderHides()
     {
@@ -94,7 +78,8 @@ public class JobsTests
     [Fact]
     public void LoaderFillsSlowlyThenHidesForGood()
     {
-        LoaderView view = Loader(1f, out Text text, out Image image);
+        MonoBehaviour.RunFrame(1f);
+        LoaderView view = Program.Loader(out Text text, out Image image);
         Frames(4, 1f);
         Assert.Equal(("Loading 50%", 0.5f), (text.text, image.fillAmount));
         GameEvents.Dispatch(GameEvents.LOAD_MAIN_CONFIG, new Config { type = false });
@@ -114,7 +99,8 @@ public class JobsTests
     [InlineData("ENGINE_CHANGE_STATE", null)]
     public void LoaderFinishesFastOnNullOrTypeTrueConfigOrEngineChange(string eventName, bool? type)
     {
-        LoaderView view = Loader(0.1f, out Text text, out Image image);
+        MonoBehaviour.RunFrame(0.1f);
+        LoaderView view = Program.Loader(out Text text, out Image image);
         Frames(9, 0.1f);
         GameEvents.Dispatch(eventName, type == null ? null : new Config { type = type.Value });
         Frames(5, 0.25f);
@@ -125,11 +111,7 @@ public class JobsTests
     [Fact]
     public void SplashFillsTheScreenHeight()
     {
-        GameObject gameObject = new GameObject("Splash");
-        gameObject.SetActive(false);
-        SplashView splash = gameObject.AddComponent<SplashView>();
-        splash.rect = gameObject.AddComponent<RectTransform>();
-        gameObject.SetActive(true);
+        SplashView splash = Program.Splash();
         Assert.Equal((10000f, (float)Screen.height), (splash.rect.sizeDelta.x, splash.rect.sizeDelta.y));
     }
 
