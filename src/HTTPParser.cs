@@ -11,7 +11,7 @@ public class HTTPParser
         Config cfg = null;
         if (response.status == HttpSTATUS.OK)
         {
-            JSONObject obj = JSONObject.Create(response.massage);
+            JSONObject obj = JSONObject.Create(response.message);
             if (!obj.IsNull)
             {
                 Globals.config = cfg = JsonLoader.ParseConfig(obj.ToString());

@@ -122,11 +122,11 @@ public class HTTPRequest : MonoBehaviour
 public class HTTPResponse
 {
     public HttpSTATUS status;
-    public string massage;
+    public string message;
 
-    public HTTPResponse(HttpSTATUS status, string massage)
+    public HTTPResponse(HttpSTATUS status, string message)
     {
         this.status = status;
-        this.massage = massage;
+        this.message = message;
     }
 }

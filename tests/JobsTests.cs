@@ -135,7 +135,7 @@ public class JobsTests
         Frames(2, 0.1f);
         Assert.Equal(("GET  ", false), (www.text, testCalledBack));
         Assert.Equal(new[] { "OK GET  ", "OK POST  body", "OK POST t body", "ClientError 404 Not Found", "ClientError " },
-            Array.ConvertAll(responses, r => r.status + " " + r.massage));
+            Array.ConvertAll(responses, r => r.status + " " + r.message));
     }
 
     [Fact]
