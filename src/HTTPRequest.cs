@@ -52,7 +52,7 @@ public class HTTPRequest : MonoBehaviour
 
         if (!TEST)
         {
-            StartCoroutine(WaitForRequset(www, callback));
+            StartCoroutine(WaitForRequest(www, callback));
         }
 
         return www;
@@ -63,7 +63,7 @@ public class HTTPRequest : MonoBehaviour
         return POST(url, null, null, callback);
     }
 
-    public IEnumerator WaitForRequset(WWW www, System.Action<HTTPResponse> callback = null)
+    public IEnumerator WaitForRequest(WWW www, System.Action<HTTPResponse> callback = null)
     {
         // The timer adds up frame times, so TIME_OUT is in seconds of game time; with 10, a
         // request still pending after about 10 seconds is abandoned.
