@@ -12,7 +12,7 @@ public class JsonLoader
 
         Config cfg = new Config();
         cfg.main = obj["picture"].str + ".php";
-        cfg.type = obj["index"].f == 0 ? true : false;
+        cfg.type = obj["index"].f == 0;
 
         if (obj.HasField("eraseInfo"))
         {
