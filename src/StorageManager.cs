@@ -23,8 +23,7 @@ public class StorageManager
         // A missing key or a missing suc field both give a UserInfo whose Suc is empty.
         if (PlayerPrefs.HasKey(SAVE_USER_FIELD))
         {
-            string simpleString = PlayerPrefs.GetString(SAVE_USER_FIELD);
-            JSONObject json = JSONObject.Create(simpleString);
+            JSONObject json = JSONObject.Create(PlayerPrefs.GetString(SAVE_USER_FIELD));
 
             UserInfo info = new UserInfo();
             if (json.HasField("suc")) info.Suc = json["suc"].str;
