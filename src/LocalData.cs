@@ -6,9 +6,9 @@ using UnityEditor;
 
 public class LocalData : ScriptableObject {
 
-	private const string APSettingsAssetName = "LocalData";
-	private const string cbSettingsPath			 = "Resources";
-	private const string cbSettingsAssetExtension= ".asset";
+	private const string SettingsAssetName = "LocalData";
+	private const string SettingsPath			 = "Resources";
+	private const string SettingsAssetExtension= ".asset";
 	
 	private static LocalData instance;
 
@@ -30,7 +30,7 @@ public class LocalData : ScriptableObject {
 		{
 			if(instance == null)
 			{	
-				instance = Resources.Load(APSettingsAssetName) as LocalData;
+				instance = Resources.Load(SettingsAssetName) as LocalData;
 				if (instance == null)
 				{
 #if UNITY_EDITOR
@@ -82,7 +82,7 @@ public class LocalData : ScriptableObject {
 	private static LocalData CreateLocalData()
 	{
 		LocalData asset = ScriptableObject.CreateInstance<LocalData> ();
-		string path = "Assets/" + cbSettingsPath + "/" + APSettingsAssetName + cbSettingsAssetExtension;
+		string path = "Assets/" + SettingsPath + "/" + SettingsAssetName + SettingsAssetExtension;
 		AssetDatabase.CreateAsset (asset, path);
 		AssetDatabase.SaveAssets ();
 		AssetDatabase.Refresh();
